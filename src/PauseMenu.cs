@@ -130,8 +130,10 @@ public class PauseMenu : MonoBehaviour
     public void GoToMenu()
     {
         SceneManager.LoadScene(0);
-        // Resets the time scale so a scene left from the pause menu does not load frozen.
+        // Resets the time scale and the pause flag so a scene left from the pause menu does not load
+        // frozen, nor take its first Escape as a resume.
         Time.timeScale = 1f; //avoid didn't stop time before load menu
+        GameIsPaused = false;
     }
 
     public void QuitGame()
