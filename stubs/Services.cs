@@ -13,6 +13,9 @@ namespace UnityEngine
         /// <summary>A frame is 1/50 s of scaled time.</summary>
         public static float deltaTime => 0.02f * timeScale;
         public static float time => (float)now;
+
+        /// <summary>Whether the time has come, frames of 0.02 s adding up as exact fiftieths.</summary>
+        internal static bool Reached(double at) => now + 1e-6 >= at;
     }
 
     public enum KeyCode
@@ -59,7 +62,7 @@ namespace UnityEngine
         public static string dataPath = "";
 
         /// <summary>Host side: whether the game asked to quit.</summary>
-        public static bool QuitAsked { get; private set; }
+        public static bool QuitAsked { get; set; }
 
         public static void Quit() => QuitAsked = true;
     }
