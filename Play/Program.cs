@@ -30,6 +30,8 @@ while (!Application.QuitAsked && (line = Console.ReadLine()) != null)
                 break;
             case "hold":
                 Run(words.Length > 2 ? int.Parse(words[2]) : 1, words[1].Split('+').Select(Enum.Parse<KeyCode>).ToArray());
+                // The keys are let go for a frame, so the next hold of the same key is a new press.
+                Run(1);
                 break;
             case "click":
                 Click(words[1], words[2], words[3..]);
