@@ -24,9 +24,8 @@ public class SaveTests
         Assert.Equal((3, 120, 75, 4, 30, false), (loaded.lvl, loaded.maxHelth, loaded.currentHealth, loaded.hpFlask, loaded.fastAttackDamage, loaded.isTutorial));
 
         File.WriteAllText(Application.dataPath + "/D&Dsave.bin", "not a save");
-        var log = new StringWriter();
-        Console.SetOut(log);
-        Assert.Null(SaveSystem.LoadPlayer());
-        Assert.Contains("Save file", log.ToString());
+        PlayerData data = null;
+        Assert.Contains("Save file", Host.Log(() => data = SaveSystem.LoadPlayer()));
+        Assert.Null(data);
     }
 }
