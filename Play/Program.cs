@@ -10,8 +10,8 @@ using UnityEngine.UI;
 // The host's part: loads scene 0, takes typed commands as the player's keys and clicks, runs frames at
 // 50 a second and prints what the screen shows. See README.md for the commands.
 Scenes.Register();
-Application.dataPath = Path.Combine(AppContext.BaseDirectory, "data");
-Directory.CreateDirectory(Application.dataPath);
+Application.persistentDataPath = Path.Combine(AppContext.BaseDirectory, "data");
+Directory.CreateDirectory(Application.persistentDataPath);
 SceneManager.LoadScene(0);
 Engine.Step();
 
@@ -109,7 +109,7 @@ static void Show()
                 Slider slider => $"{slider.value}/{slider.maxValue}",
                 Image image => image.color.ToString(),
                 Light2D light => $"light radius {light.pointLightOuterRadius:0.000}",
-                CinemachineBasicMultiChannelPerlin noise => "shake gain " + noise.m_AmplitudeGain,
+                CinemachineVirtualCamera camera => "shake gain " + camera.GetCinemachineComponent<CinemachineBasicMultiChannelPerlin>().m_AmplitudeGain,
                 SettingsMenu settings when settings.audioMixer.GetFloat("volume", out var volume) => $"volume {volume}, fullscreen {Screen.fullScreen}",
                 _ => null
             };

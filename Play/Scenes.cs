@@ -90,8 +90,7 @@ public static class Scenes
         pause.finishMenu = pause.endImage.gameObject;
 
         var camera = new GameObject("Camera");
-        camera.AddComponent<CinemachineVirtualCamera>();
-        camera.AddComponent<CinemachineBasicMultiChannelPerlin>();
+        camera.AddComponent<CinemachineVirtualCamera>().AddCinemachineComponent<CinemachineBasicMultiChannelPerlin>();
         camera.AddComponent<CameraShake>();
 
         Wall("WallWest", -6.5f, 0, 1, 14);

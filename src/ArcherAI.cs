@@ -62,6 +62,7 @@ public class ArcherAI : EnemyAI
                 }
                 else
                 {
+                    isAttacking = false;
                     isWalking = true;
                 }
             }

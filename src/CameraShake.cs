@@ -19,7 +19,7 @@ public class CameraShake : MonoBehaviour
 
     public void Shake(float intesity, float time)
     {
-        CinemachineBasicMultiChannelPerlin cbmcp = cnv.GetComponent<CinemachineBasicMultiChannelPerlin>();
+        CinemachineBasicMultiChannelPerlin cbmcp = cnv.GetCinemachineComponent<CinemachineBasicMultiChannelPerlin>();
         cbmcp.m_AmplitudeGain = intesity;
         shakeTimer = time;
     }
@@ -33,7 +33,7 @@ public class CameraShake : MonoBehaviour
             shakeTimer -= Time.deltaTime;
             if (shakeTimer <= 0)
             {
-                CinemachineBasicMultiChannelPerlin cbmcp = cnv.GetComponent<CinemachineBasicMultiChannelPerlin>();
+                CinemachineBasicMultiChannelPerlin cbmcp = cnv.GetCinemachineComponent<CinemachineBasicMultiChannelPerlin>();
                 cbmcp.m_AmplitudeGain = 0;
             }
         }

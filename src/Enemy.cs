@@ -28,9 +28,7 @@ public class Enemy : MonoBehaviour
     void Start()
     {
         player = GameObject.FindGameObjectWithTag("Player");
-        // NameToLayer returns a layer index, not a mask. The OverlapBoxAll call below passes this
-        // index where a layer mask is expected.
-        enemyLayers = LayerMask.NameToLayer("Entities");
+        enemyLayers = LayerMask.GetMask("Entities");
         animator = GetComponent<Animator>();
         currentHealth = maxHelth;
         enemyAI = GetComponent<EnemyAI>();
@@ -65,7 +63,7 @@ public class Enemy : MonoBehaviour
     {
         // The box is centred on attackPoint and measures 2*RangeW by 2*RangeH. The defaults of 0.8
         // give a 1.6 by 1.6 box.
-        Collider2D[] enemiesHitByAttack = Physics2D.OverlapBoxAll(attackPoint.position, new Vector2(RangeW * 2f, RangeH * 2f), (int)enemyLayers);
+        Collider2D[] enemiesHitByAttack = Physics2D.OverlapBoxAll(attackPoint.position, new Vector2(RangeW * 2f, RangeH * 2f), 0f, enemyLayers);
 
         foreach (Collider2D hitCollider in enemiesHitByAttack)
         {

@@ -42,6 +42,7 @@ public class EnemyAI : MonoBehaviour
         animator = GetComponent<Animator>();
         footAudio = gameObject.AddComponent<AudioSource>();
         footAudio.loop = true;
+        footAudio.clip = footSound;
         footAudio.spatialBlend = 1;
         InvokeRepeating("UpdatePath", 0f, .1f);
     }
@@ -219,6 +220,7 @@ public class EnemyAI : MonoBehaviour
             }
             else if ((distanceToTarget <= checkRadius && distanceToTarget > attackRadius) || curPoint < path.vectorPath.Count)
             {
+                isAttacking = false;
                 isWalking = true;
                 return;
             }
@@ -255,7 +257,7 @@ public class EnemyAI : MonoBehaviour
             // The footstep clip is only started when nothing is playing, so steps do not overlap.
             if (!footAudio.isPlaying)
             {
-                footAudio.PlayOneShot(footSound);
+                footAudio.Play();
             }
         }
     }

@@ -13,12 +13,17 @@ public class MainMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// LoadPlayer returns null when there is no save file.
+    /// LoadPlayer returns null when there is no save file; then the menu stays.
     /// </summary>
     public void PlayLoadGame()
     {
         ManagerHelper.isNew = false;
         PlayerData data = SaveSystem.LoadPlayer();
+
+        if (data == null)
+        {
+            return;
+        }
 
         if (data.isTutorial) 
         {

@@ -99,9 +99,7 @@ public class PlayerController : MonoBehaviour
     {
         // Runs first so loaded stats are in place before the bars below are sized from them.
         StartPlayerMode();
-        // NameToLayer gives a layer index, not a bit mask, and this value is passed as the layer
-        // mask of the overlap query.
-        enemyLayers = LayerMask.NameToLayer("Entities");
+        enemyLayers = LayerMask.GetMask("Entities");
         animator = GetComponent<Animator>();
 
         rb = GetComponent<Rigidbody2D>();
@@ -129,6 +127,7 @@ public class PlayerController : MonoBehaviour
     {
         footAudio = gameObject.AddComponent<AudioSource>();
         footAudio.loop = true;
+        footAudio.clip = footSound;
         footAudio.spatialBlend = 1.0f;
 
         rollAudio = gameObject.AddComponent<AudioSource>();
@@ -240,7 +239,7 @@ public class PlayerController : MonoBehaviour
 
         // The box is the full width and height, twice the half-extents RangeW and RangeH: 0.7 by
         // 0.6.
-        Collider2D[] hitEnemies = Physics2D.OverlapBoxAll(attackPoint.position, new Vector2(RangeW * 2, RangeH * 2), enemyLayers);
+        Collider2D[] hitEnemies = Physics2D.OverlapBoxAll(attackPoint.position, new Vector2(RangeW * 2, RangeH * 2), 0f, enemyLayers);
         foreach (Collider2D enemy in hitEnemies)
         {
             var enemyComponent = enemy.GetComponent<Enemy>();
@@ -421,7 +420,7 @@ public class PlayerController : MonoBehaviour
         {
             if (!footAudio.isPlaying)
             {
-                footAudio.PlayOneShot(footSound);
+                footAudio.Play();
             }
         }
         else

@@ -37,8 +37,9 @@ public class ResizeLamp : MonoBehaviour
         {
             FuelLamp();
         }
-        // Seconds of light left at the current rate. Radius 2.2 gives 100.
-        timeLeft = lamp.pointLightOuterRadius / step;
+        // Seconds of light left at the current rate, until the death radius of 0.5. Radius 2.7
+        // gives 100.
+        timeLeft = (lamp.pointLightOuterRadius - 0.5f) / step;
     }
 
     private void UpdatingLamp()

@@ -2,13 +2,13 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// Stores one save as JSON text in a file under the game's data folder.
+/// Stores one save as JSON text in a file under the game's persistent data folder.
 /// </summary>
 public static class SaveSystem
 {
     public static void SavePlayer(PlayerController player)
     {
-        string path = Application.dataPath + "/D&Dsave.bin";
+        string path = Application.persistentDataPath + "/D&Dsave.bin";
 
         PlayerData data = new PlayerData(player);
 
@@ -20,7 +20,7 @@ public static class SaveSystem
     /// </summary>
     public static PlayerData LoadPlayer()
     {
-        string path = Application.dataPath + "/D&Dsave.bin";
+        string path = Application.persistentDataPath + "/D&Dsave.bin";
         if (File.Exists(path))
         {
             PlayerData data;

@@ -101,7 +101,16 @@ namespace UnityEngine.Rendering.Universal
 
 namespace Cinemachine
 {
-    public class CinemachineVirtualCamera : Behaviour { }
+    /// <summary>The camera's pipeline stages, such as its noise, live on a hidden child, out of the scene.</summary>
+    public class CinemachineVirtualCamera : Behaviour
+    {
+        readonly GameObject pipeline = GameObject.Prefab("cm");
+
+        /// <summary>Host side, as the camera's settings would add it.</summary>
+        public T AddCinemachineComponent<T>() where T : Component, new() => pipeline.AddComponent<T>();
+
+        public T GetCinemachineComponent<T>() where T : Component => pipeline.GetComponent<T>();
+    }
 
     public class CinemachineBasicMultiChannelPerlin : Component
     {

@@ -62,8 +62,8 @@ namespace UnityEngine
         static bool Overlap((Vector2 min, Vector2 max) a, (Vector2 min, Vector2 max) b) =>
             a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y;
 
-        /// <summary>The angle is taken as 0: the box is tested unrotated.</summary>
-        public static Collider2D[] OverlapBoxAll(Vector2 point, Vector2 size, float angle)
+        /// <summary>The angle is taken as 0: the box is tested unrotated; layers are left out, so every collider counts.</summary>
+        public static Collider2D[] OverlapBoxAll(Vector2 point, Vector2 size, float angle, int layerMask)
         {
             var box = (point - size / 2, point + size / 2);
             return Colliders().Where(c => Overlap(c.Bounds(), box)).ToArray();

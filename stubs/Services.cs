@@ -59,7 +59,7 @@ namespace UnityEngine
     public static class Application
     {
         /// <summary>Set by the host: the folder the game's data goes in.</summary>
-        public static string dataPath = "";
+        public static string persistentDataPath = "";
 
         /// <summary>Host side: whether the game asked to quit.</summary>
         public static bool QuitAsked { get; set; }
@@ -107,14 +107,17 @@ namespace UnityEngine
         public float length;
     }
 
-    /// <summary>Plays nothing: a one-shot makes it busy for the clip's length (0 for a blank clip).</summary>
+    /// <summary>Plays nothing: a one-shot makes it busy for the clip's length (0 for a blank clip); so does Play with its clip, or until Stop when it loops.</summary>
     public class AudioSource : Behaviour
     {
+        public AudioClip clip;
         public bool loop;
         public float spatialBlend;
         double until;
 
         public bool isPlaying => Time.now < until;
+
+        public void Play() => until = clip == null ? 0 : loop ? double.MaxValue : Time.now + clip.length;
 
         public void PlayOneShot(AudioClip clip) => until = Time.now + (clip == null ? 0 : clip.length);
 

@@ -126,7 +126,9 @@ namespace UnityEngine
         static readonly string[] layers = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
         int value;
 
-        public static int NameToLayer(string layerName) => Array.IndexOf(layers, layerName);
+        /// <summary>A bit for each named layer there is.</summary>
+        public static int GetMask(params string[] layerNames) =>
+            layerNames.Select(name => Array.IndexOf(layers, name)).Where(layer => layer >= 0).Aggregate(0, (mask, layer) => mask | 1 << layer);
 
         public static implicit operator int(LayerMask mask) => mask.value;
         public static implicit operator LayerMask(int value) => new LayerMask { value = value };

@@ -11,8 +11,13 @@ public class EnemyTests
         Hold(100);
         Assert.Equal(6, Position("Skeleton").x);
         Hold(90, KeyCode.D);
-        var log = Log(() => Hold(500));
-        Assert.True(Position("Skeleton").x < 4.5f);
+        for (int i = 0; i < 300 && Player.currentHealth == 100; i++)
+        {
+            Hold(1);
+        }
+        var x = Position("Skeleton").x;
+        var log = Log(() => { Hold(50, KeyCode.A); Hold(500); });
+        Assert.True(Position("Skeleton").x < x - 0.5f);
         Assert.True(Player.currentHealth <= 0);
         Assert.Contains("Player died", log);
         Assert.True(Shown("DieMenu"));
@@ -36,6 +41,9 @@ public class EnemyTests
         Hold(250);
         Assert.Equal(Position("Player").y, Position("Archer").y, 0.1);
         Assert.True(Player.currentHealth < 100);
+        Hold(25, KeyCode.W);
+        Hold(150);
+        Assert.Equal(Position("Player").y, Position("Archer").y, 0.1);
     }
 
     [Fact]

@@ -8,7 +8,7 @@ static class Host
     public static void Load(int scene, bool isNew = true)
     {
         Scenes.Register();
-        Application.dataPath = Directory.CreateTempSubdirectory().FullName;
+        Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
         ManagerHelper.isNew = isNew;
         PauseMenu.GameIsPaused = false;
         Application.QuitAsked = false;
@@ -40,19 +40,6 @@ static class Host
     public static int Scene => SceneManager.GetActiveScene().buildIndex;
 
     public static bool Shown(string name) => GameObject.Find(name) != null;
-
-    /// <summary>A UI control's call: an exception is printed, as the engine does, and the game goes on.</summary>
-    public static void Click(Action action)
-    {
-        try
-        {
-            action();
-        }
-        catch (Exception e)
-        {
-            Engine.Report(e);
-        }
-    }
 
     /// <summary>What the scripts log while the action runs.</summary>
     public static string Log(Action action)

@@ -36,7 +36,7 @@ public class HudTests
         Hold(1);
         Assert.Equal("042/200", Text("ExpText"));
         Player.currentExp = 150;
-        Get<UnityEngine.Rendering.Universal.Light2D>("Player").pointLightOuterRadius = 125 * 0.022f;
+        Get<UnityEngine.Rendering.Universal.Light2D>("Player").pointLightOuterRadius = 0.5f + 125 * 0.022f;
         Hold(50);
         Assert.Equal(("150/200", "02:05"), (Text("ExpText"), Text("TimerText")));
     }
@@ -90,7 +90,7 @@ public class HudTests
         Assert.Equal(1, Scene);
         Player.isTutorial = false;
         Get<PauseMenu>("PauseMenu").Respawn();
-        File.WriteAllText(Application.dataPath + "/D&Dsave.bin", "{}");
+        File.WriteAllText(Application.persistentDataPath + "/D&Dsave.bin", "{}");
         Hold(1);
         Assert.Equal(2, Scene);
         Get<PauseMenu>("PauseMenu").GoToMenu();
@@ -107,8 +107,8 @@ public class HudTests
         Load(1);
         CameraShake.Instance.Shake(2, 0.5f);
         Hold(20);
-        Assert.Equal(2, Get<CinemachineBasicMultiChannelPerlin>("Camera").m_AmplitudeGain);
+        Assert.Equal(2, Get<CinemachineVirtualCamera>("Camera").GetCinemachineComponent<CinemachineBasicMultiChannelPerlin>().m_AmplitudeGain);
         Hold(10);
-        Assert.Equal(0, Get<CinemachineBasicMultiChannelPerlin>("Camera").m_AmplitudeGain);
+        Assert.Equal(0, Get<CinemachineVirtualCamera>("Camera").GetCinemachineComponent<CinemachineBasicMultiChannelPerlin>().m_AmplitudeGain);
     }
 }

@@ -21,7 +21,7 @@ public class MenuTests
     public void LoadGameGoesWhereTheSaveSaysWithItsStats()
     {
         Load(0);
-        File.WriteAllText(Application.dataPath + "/D&Dsave.bin", "{\"isTutorial\":false,\"lvl\":3,\"maxHelth\":120,\"currentHealth\":90,\"hpFlask\":4}");
+        File.WriteAllText(Application.persistentDataPath + "/D&Dsave.bin", "{\"isTutorial\":false,\"lvl\":3,\"maxHelth\":120,\"currentHealth\":90,\"hpFlask\":4}");
         Get<MainMenu>("Menu").PlayLoadGame();
         Hold(1);
         Assert.Equal(2, Scene);
@@ -32,12 +32,12 @@ public class MenuTests
     public void LoadGameTakesATutorialSaveToTheTutorialAndWithNoSaveLogsAndStays()
     {
         Load(0);
-        var log = Log(() => Click(Get<MainMenu>("Menu").PlayLoadGame));
+        var log = Log(Get<MainMenu>("Menu").PlayLoadGame);
         Hold(1);
         Assert.Contains("Error: Save file", log);
         Assert.Equal(0, Scene);
 
-        File.WriteAllText(Application.dataPath + "/D&Dsave.bin", "{\"isTutorial\":true,\"lvl\":2}");
+        File.WriteAllText(Application.persistentDataPath + "/D&Dsave.bin", "{\"isTutorial\":true,\"lvl\":2}");
         Get<MainMenu>("Menu").PlayLoadGame();
         Hold(1);
         Assert.Equal((1, 2, false), (Scene, Player.lvl, Player.isTutorial));

@@ -9,7 +9,7 @@ public class SaveTests
     [Fact]
     public void SavedStatsComeBackAndABadSaveLoadsAsNull()
     {
-        Application.dataPath = Directory.CreateTempSubdirectory().FullName;
+        Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
         var saved = new GameObject("Player").AddComponent<PlayerController>();
         saved.lvl = 3;
         saved.maxHelth = 120;
@@ -23,7 +23,7 @@ public class SaveTests
         loaded.StartPlayerMode();
         Assert.Equal((3, 120, 75, 4, 30, false), (loaded.lvl, loaded.maxHelth, loaded.currentHealth, loaded.hpFlask, loaded.fastAttackDamage, loaded.isTutorial));
 
-        File.WriteAllText(Application.dataPath + "/D&Dsave.bin", "not a save");
+        File.WriteAllText(Application.persistentDataPath + "/D&Dsave.bin", "not a save");
         PlayerData data = null;
         Assert.Contains("Save file", Host.Log(() => data = SaveSystem.LoadPlayer()));
         Assert.Null(data);

@@ -37,7 +37,7 @@ public class WorldTests
         Player.keyFound = true;
         Hold(115, KeyCode.S, KeyCode.D);
         Assert.True(Shown("DarkMode"));
-        Assert.True(File.Exists(Application.dataPath + "/D&Dsave.bin"));
+        Assert.True(File.Exists(Application.persistentDataPath + "/D&Dsave.bin"));
         Hold(80);
         Assert.Equal(2, Scene);
         Assert.False(Player.isTutorial);
@@ -60,7 +60,7 @@ public class WorldTests
         var lamp = Get<Light2D>("Player");
         Hold(100);
         Assert.Equal(4 - 3 * 0.022f, lamp.pointLightOuterRadius, 0.001);
-        Assert.Equal("02:59", Text("TimerText"));
+        Assert.Equal("02:37", Text("TimerText"));
         lamp.pointLightOuterRadius = 0.51f;
         Hold(60);
         Assert.True(Shown("DieMenu"));
