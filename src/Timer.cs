@@ -26,9 +26,9 @@ public class Timer : MonoBehaviour
     {
         timer = Mathf.Max(lamp.timeLeft, 0);
 
-        string seconds = Mathf.Floor(timer / 60).ToString("00");
-        string minutes = Mathf.Floor(timer % 60).ToString("00");
+        string minutes = Mathf.Floor(timer / 60).ToString("00");
+        string seconds = Mathf.Floor(timer % 60).ToString("00");
 
-        timerText.text = seconds + ":" + minutes;
+        timerText.text = minutes + ":" + seconds;
     }
 }
