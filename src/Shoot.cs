@@ -27,11 +27,11 @@ public class Shoot : MonoBehaviour
 
     public void DamageUp()
     {
-        FireBall anotherGet = projectile.GetComponent<FireBall>();
+        FireBall fireBall = projectile.GetComponent<FireBall>();
 
-        if(anotherGet != null)
+        if(fireBall != null)
         {
-            anotherGet.damage += 10;
+            fireBall.damage += 10;
         }
     }
 
@@ -40,13 +40,13 @@ public class Shoot : MonoBehaviour
     /// </summary>
     public int ShowDamage()
     {
-        FireBall anotherGet = projectile.GetComponent<FireBall>();
+        FireBall fireBall = projectile.GetComponent<FireBall>();
 
-        if (anotherGet == null)
+        if (fireBall == null)
         {
             return 0;
         }
 
-        return anotherGet.damage;
+        return fireBall.damage;
     }
 }
