@@ -103,7 +103,7 @@ public class Enemy : MonoBehaviour
             else
             {
                 currentHealth -= damage;
-                animator.SetTrigger("Hurt");
+                animator.SetTrigger(hurt);
             }
         }
         else

@@ -315,7 +315,7 @@ public class PlayerController : MonoBehaviour
             bool rightMousePressed = Input.GetMouseButtonDown(1);
             if (leftMousePressed || rightMousePressed)
             {
-                rb.velocity = new Vector3(0, 0, 0);
+                rb.velocity = Vector2.zero;
 
                 //audio
                 if (leftMousePressed)
